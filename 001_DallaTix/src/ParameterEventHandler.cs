@@ -1,0 +1,7 @@
+namespace DallaTix
+{
+    /// <summary>
+    /// The handler type for IParameter.Change.
+    /// </summary>
+    public delegate void ParameterEventHandler(object sender, ParameterEventArgs e);
+}
