@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows;
@@ -22,16 +23,7 @@ using System.Windows;
 
 [assembly: NeutralResourcesLanguage("en-US", UltimateResourceFallbackLocation.Satellite)]
 
-[assembly: ThemeInfo(
-    //where theme specific resource dictionaries are located
-    //(used if a resource is not found in the page,
-    // or application resource dictionaries)
-    ResourceDictionaryLocation.None,
-    //where the generic resource dictionary is located
-    //(used if a resource is not found in the page,
-    // app, or any theme specific resource dictionaries)
-    ResourceDictionaryLocation.SourceAssembly
-)]
+[assembly: InternalsVisibleTo("DallaTix.Tests")]
 
 
 // Version information for an assembly consists of the following four values:

@@ -26,9 +26,10 @@ namespace DallaTix
         }
 
         /// <summary>
-        /// Rates other than 9600, 19200, 38400, 57600 and 115200 throw ArgumentException.
+        /// Returns the enum value of the rate; rates other than 9600, 19200, 38400, 57600 and
+        /// 115200 throw ArgumentException.
         /// </summary>
-        public static void SetBaudRateValue(this BaudRate baudRate, int baudRateValue)
+        public static BaudRate SetBaudRateValue(this BaudRate baudRate, int baudRateValue)
         {
             switch (baudRateValue)
             {
@@ -50,6 +51,7 @@ namespace DallaTix
                 default: 
                     throw new ArgumentException(string.Format("Invalid baud rate value {0}", baudRateValue));                
             }
+            return baudRate;
         }
     }
 }

@@ -66,7 +66,7 @@ namespace DallaTix
             }
             
             ComPort = comPort;
-            BaudRate.SetBaudRateValue(int.Parse(subStrings[0]));
+            BaudRate = BaudRate.SetBaudRateValue(int.Parse(subStrings[0]));
             // Any parity letter other than "e" or "o" counts as none.
             Parity = Parity.None;
 
@@ -184,7 +184,7 @@ namespace DallaTix
             }
 
             string baudrateSetting = String.Format("{0},{1},{2},{3},{4}", 
-                                                   this.BaudRate.ToString(),
+                                                   this.BaudRate.GetBaudRateValue(),
                                                    parityString,
                                                    this.DataBits,
                                                    stopBitsString,

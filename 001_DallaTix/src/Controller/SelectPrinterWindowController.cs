@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Net;
 using DallaTix;
 using DallaTix.Task;
-using DallaTix.Utility;
 using DallaTix.Model;
 using DallaTix.PrinterOperator;
 

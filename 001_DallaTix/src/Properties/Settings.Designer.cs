@@ -20,6 +20,18 @@ namespace DallaTix.Properties {
             }
         }
         
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("255.255.255.255")]
+        public string SEARCH_PACKAGE_ADDRESS {
+            get {
+                return ((string)(this["SEARCH_PACKAGE_ADDRESS"]));
+            }
+            set {
+                this["SEARCH_PACKAGE_ADDRESS"] = value;
+            }
+        }
+        
         [global::System.Configuration.DefaultSettingValueAttribute("48899")]
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

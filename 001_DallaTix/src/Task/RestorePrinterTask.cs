@@ -29,7 +29,7 @@ namespace DallaTix.Task
             {
                 var serialPrinterAccessor = (this.PrinterAccessor as ComPrinterAccessor);
                 serialPrinterAccessor.SetSerialInfo(BaudRate.BAUDRATE_115200, 8, Parity.None, StopBits.One);
-                ComPortSetting comPortSettings = new ComPortSetting(Device.Port, BaudRate.BAUDRATE_115200, 8, Parity.None, StopBits.One, ControlFlow.None);
+                ComPortSetting comPortSettings = new ComPortSetting(serialPrinterAccessor.ComPortName, BaudRate.BAUDRATE_115200, 8, Parity.None, StopBits.One, ControlFlow.None);
                 comPortSettings.WriteComSettingToPort();
             }
             // The user is asked to reboot the printer by hand before changing its configuration

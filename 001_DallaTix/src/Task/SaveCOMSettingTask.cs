@@ -48,7 +48,7 @@ namespace DallaTix.Task
                     // The accessor's serial settings are updated only after the command has gone
                     // out at the old settings.
                     comPrinterAccessor.SetSerialInfo(_baudRate, _dataBits, _parity, _stopBits);
-                    ComPortSetting comPortSetting = new ComPortSetting(Device.Port, _baudRate, _dataBits, _parity,
+                    ComPortSetting comPortSetting = new ComPortSetting(comPrinterAccessor.ComPortName, _baudRate, _dataBits, _parity,
                         _stopBits, ControlFlow.None);
                     // The new values are saved for the port so later connections use them.
                     comPortSetting.WriteComSettingToPort();

@@ -25,7 +25,7 @@ namespace DallaTix.Task
         public SearchNetworkPrintersTask()
         {
             _searchPackage = Encoding.UTF8.GetBytes(DallaTix.Properties.Settings.Default.SEARCH_PACKAGE_CONTENT);
-            _broadcastEndPoint = new IPEndPoint(IPAddress.Broadcast, Properties.Settings.Default.SEARCH_PACKAGE_PORT);
+            _broadcastEndPoint = new IPEndPoint(IPAddress.Parse(Properties.Settings.Default.SEARCH_PACKAGE_ADDRESS), Properties.Settings.Default.SEARCH_PACKAGE_PORT);
         }
 
         public override void Work()
