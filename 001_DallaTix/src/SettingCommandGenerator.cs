@@ -98,13 +98,15 @@ namespace DallaTix
                             if (pathPart != null && pathPart != "")
                             {
                                 CompleteXpath = CompleteXpath + "/" + pathPart.Trim();
-                                XmlNodeList xmlNodeList = xmlDocument.SelectNodes(CompleteXpath);
-                                // No node exists at this depth yet, so a new element is created
-                                // under the current parent and becomes the parent for the next
+                                // Only the current parent's children are candidates, so a group
+                                // name that recurs under another branch is not reused here.
+                                XmlNodeList xmlNodeList = parentNode.SelectNodes(pathPart.Trim());
+                                // No such node exists under the current parent yet, so a new
+                                // element is created there and becomes the parent for the next
                                 // part.
                                 if (xmlNodeList.Count == 0)
                                 {
-                                    childNode = xmlDocument.SelectSingleNode(CompleteXpath);
+                                    childNode = parentNode.SelectSingleNode(pathPart.Trim());
                                     if (childNode == null)
                                     {
                                         childNode = xmlDocument.CreateElement(pathPart);
