@@ -78,7 +78,6 @@ namespace DallaTix
         {
             bool flag = false;
             int i = 0;
-            string CompleteXpath = "";
             string key = setting.GetNodeName();
             string[] keyParts = key.Split(',');
             string xPath = GetXPath(key);
@@ -97,7 +96,6 @@ namespace DallaTix
 
                             if (pathPart != null && pathPart != "")
                             {
-                                CompleteXpath = CompleteXpath + "/" + pathPart.Trim();
                                 // Only the current parent's children are candidates, so a group
                                 // name that recurs under another branch is not reused here.
                                 XmlNodeList xmlNodeList = parentNode.SelectNodes(pathPart.Trim());
@@ -212,7 +210,6 @@ namespace DallaTix
                         // document root.
                         xPath = GetXPath(key);
                         i = 0;
-                        CompleteXpath = "";
                         xPathParts = xPath.Split('/');
                         keyParts = key.Split(',');
                         childNode = null;
