@@ -4,6 +4,7 @@ using System.Text;
 using System.IO.Ports;
 using Microsoft.Win32;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace DallaTix
 {
@@ -84,9 +85,8 @@ namespace DallaTix
 
             DataBits = int.Parse(subStrings[2]);
 
-            // double.Parse uses the current culture, so "1.5" can fail to parse where the decimal
-            // separator is a comma.
-            double temp = double.Parse(subStrings[3]);
+            // The registry keeps a decimal point, so "1.5" is read the same in every culture.
+            double temp = double.Parse(subStrings[3], CultureInfo.InvariantCulture);
             
             StopBits = StopBits.One;
             if (temp == 1.5)

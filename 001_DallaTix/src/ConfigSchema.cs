@@ -138,9 +138,9 @@ namespace DallaTix
                                     {
                                         if (enumNode.Name == "Enumeration")
                                         {
-                                            string nodePosition = enumNode.Attributes["Position"].Value;
-                                            // The lookup compares text, so a Position written as
-                                            // "01" is not found once it has been rewritten as "1".
+                                            // Compared as the number, so a Position written as
+                                            // "01" is found as the rewritten "1".
+                                            string nodePosition = int.Parse(enumNode.Attributes["Position"].Value).ToString();
                                             displayValues[Array.IndexOf(positionArray, nodePosition)]
                                                 = enumNode.Attributes["DisplayValue"].Value;
                                         }
@@ -150,7 +150,7 @@ namespace DallaTix
                                     {
                                         if (enumNode.Name == "Enumeration")
                                         {
-                                            string nodePosition = enumNode.Attributes["Position"].Value;
+                                            string nodePosition = int.Parse(enumNode.Attributes["Position"].Value).ToString();
                                             values[Array.IndexOf(positionArray, nodePosition)]
                                                 = enumNode.Attributes["Value"].Value;
                                         }

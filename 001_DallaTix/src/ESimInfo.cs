@@ -46,6 +46,12 @@ namespace DallaTix
             {
                 int i;
 
+                // A shorter text leaves the remaining keys unparsed, so they read as null.
+                if (k >= lines.Length)
+                {
+                    break;
+                }
+
                 keyValue = KeyValue(infoType);
 
                 // Only the text after the first '>' is kept. For a line "Density>8", the stored

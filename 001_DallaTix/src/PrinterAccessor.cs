@@ -161,10 +161,9 @@ namespace DallaTix
                     memory.Write(_readBuffer, 0, readNum);
                     if (regexPattern != null)
                     {
-                        // GetBuffer returns the whole internal buffer, including unused capacity
-                        // beyond the bytes written, so the decoded string can end in NUL
-                        // characters; the regex still finds a match inside it.
-                        string currentResponse = System.Text.Encoding.UTF8.GetString(memory.GetBuffer());
+                        // Only the bytes written so far are decoded, not the buffer's unused
+                        // capacity.
+                        string currentResponse = System.Text.Encoding.UTF8.GetString(memory.GetBuffer(), 0, (int)memory.Length);
                         Match matchResult = regexPattern.Match(currentResponse);
                         if (matchResult.Success == true)
                         {
@@ -198,10 +197,8 @@ namespace DallaTix
                 }
 
                 TimeSpan duration = DateTime.Now - firstReadTime;
-                // responseTimeOut is compared against seconds here, while the same value is used
-                // as milliseconds elsewhere, so 35000 allows about 35000 seconds of repeated
-                // reads.
-                if (duration.TotalSeconds > responseTimeOut)
+                // responseTimeOut is in milliseconds, as everywhere else.
+                if (duration.TotalMilliseconds > responseTimeOut)
                 {
                     throw new TimeoutException("Read response timeout");
                 }

@@ -64,8 +64,7 @@ namespace DallaTix
         {
             int progreesWindowTopOffset = 0;
 
-            // SelectedDevice is null when nothing is selected, so the PortType check below would
-            // throw.
+            // OK is enabled only while IsCurrentSettingValid holds, so a device is selected here.
             IDevice selectedDevice =
                 ((SelectPrinterWindowController) DataContext).SelectedDevice;
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO.Ports;
 
 namespace DallaTix
@@ -117,8 +118,8 @@ namespace DallaTix
 
         /// <summary>
         /// Goes through dots so any device/display pair works. A stored "10" in mm is 80 dots and
-        /// shows as "0.39" in inches. The value is rounded to whole dots before display. Parsing
-        /// uses the current culture, and a non-numeric stored value throws.
+        /// shows as "0.39" in inches. The value is rounded to whole dots before display. The stored
+        /// value is read with a decimal point whatever the culture, and a non-numeric one throws.
         /// </summary>
         protected string GetUnitValue(SettingsInfoType type)
         {
@@ -127,10 +128,10 @@ namespace DallaTix
             switch (DeviceUnit)
             {
                 case UnitType.mm:
-                    dots = MMToDots(double.Parse(PrinterSetting[type]));
+                    dots = MMToDots(double.Parse(PrinterSetting[type], CultureInfo.InvariantCulture));
                     break;
                 case UnitType.Inch:
-                    dots = InchToDots(double.Parse(PrinterSetting[type]));
+                    dots = InchToDots(double.Parse(PrinterSetting[type], CultureInfo.InvariantCulture));
                     break;
                 default:
                     dots = int.Parse(PrinterSetting[type]);
@@ -183,11 +184,12 @@ namespace DallaTix
             switch (DeviceUnit)
             {
                 case UnitType.mm:
-                    // Written with the default ToString, so 81 dots is stored as "10.125".
-                    PrinterSetting[type] = DotsToMM(dots).ToString();
+                    // Written with a decimal point whatever the culture, so 81 dots is stored as
+                    // "10.125".
+                    PrinterSetting[type] = DotsToMM(dots).ToString(CultureInfo.InvariantCulture);
                     break;
                 case UnitType.Inch:
-                    PrinterSetting[type] = DotsToInch(dots).ToString();
+                    PrinterSetting[type] = DotsToInch(dots).ToString(CultureInfo.InvariantCulture);
                     break;
                 default:
                     PrinterSetting[type] = dots.ToString();
@@ -209,8 +211,8 @@ namespace DallaTix
         /// ----------------------------------------------------------------
         private int MMToDots(double mm)
         {
-            // Rounds to the nearest dot, so 10.06 mm gives 80 dots.
-            int dots = (int)(mm * 8.0 + 0.5);
+            // Rounds to the nearest dot, so 10.06 mm gives 80 dots and -10 mm gives -80.
+            int dots = (int)Math.Round(mm * 8.0, MidpointRounding.AwayFromZero);
 
             return dots;
         }
@@ -223,7 +225,7 @@ namespace DallaTix
         private int InchToDots(double inch)
         {
             // Rounds to the nearest dot, so 0.5 inch gives 102 dots.
-            return ((int)(inch * 203.0 + 0.5));
+            return (int)Math.Round(inch * 203.0, MidpointRounding.AwayFromZero);
         }
 
         private double InchToMM(double inch)

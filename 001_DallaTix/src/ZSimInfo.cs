@@ -19,8 +19,8 @@ namespace DallaTix
 
         /// <summary>
         /// Line n goes to the nth ZSimInfoType in Enum.GetValues order, which is ascending by
-        /// underlying value. There must be at least as many lines as members, or an
-        /// IndexOutOfRangeException is thrown; extra lines are ignored.
+        /// underlying value. Members past the last line are left unparsed and read as null; extra
+        /// lines are ignored.
         /// </summary>
         public void Parse(string zsimInfo)
         {
@@ -29,6 +29,10 @@ namespace DallaTix
             string[] zsimInfoItems = zsimInfo.Split('\n');
             foreach(ZSimInfoType itemType in Enum.GetValues(typeof(ZSimInfoType)))
             {
+                if (index >= zsimInfoItems.Length)
+                {
+                    break;
+                }
                 key = KeyValue(itemType);
                 // Hashtable.Add throws on a key that already exists, so a second Parse, or two
                 // members with the same Description, throws.

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.IO.Ports;
+using System.Threading;
 using Microsoft.Win32;
 using Xunit;
 
@@ -34,6 +36,19 @@ namespace DallaTix.Tests
             Assert.Equal(7, setting.DataBits);
             Assert.Equal(StopBits.One, setting.StopBits);
             Assert.Equal(ControlFlow.Software, setting.FlowControl);
+
+            // Set in this process, since Mono's registry keeps the values it has read.
+            Registry.SetValue(PORTS_KEY, "COM9:", "9600,n,8,1.5");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(StopBits.OnePointFive, new ComPortSetting("COM9:").StopBits);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             RunConfigCOMPort("COM98:");
 

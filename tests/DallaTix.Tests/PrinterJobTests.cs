@@ -4,6 +4,8 @@ using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using DallaTix.Font;
 using DallaTix.Model;
@@ -63,6 +65,38 @@ namespace DallaTix.Tests
 
             Assert.Equal("1.0.0", information.FWVersion);
             Assert.Equal("Ready", information.PrinterStatus);
+
+            // A device that keeps talking without ever answering the handshake times out after
+            // the handshake's two seconds.
+            TcpListener chatter = new TcpListener(IPAddress.Loopback, 0);
+            chatter.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    using (Socket client = chatter.AcceptSocket())
+                    {
+                        while (true)
+                        {
+                            client.Send(Encoding.ASCII.GetBytes("busy\n"));
+                            Thread.Sleep(100);
+                        }
+                    }
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            NetworkSetting chatterSetting = new NetworkSetting() { IPAddress = IPAddress.Loopback, Port = ((IPEndPoint)chatter.LocalEndpoint).Port };
+            IDevice chattering = PrinterPortSearcher.GetPrinterPorts(new ComPortSetting(), chatterSetting)
+                .Single(port => port.PortType == ConnectionType.NETWORK);
+            Exception failure = null;
+            Thread connect = new Thread(() => failure = Record.Exception(() => Run(new GetPrinterInformationTask(chattering)))) { IsBackground = true };
+            connect.Start();
+
+            Assert.True(connect.Join(15000));
+            Assert.IsType<TimeoutException>(failure);
+            chatter.Stop();
         }
 
         [Fact]

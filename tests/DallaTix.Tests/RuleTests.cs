@@ -180,6 +180,20 @@ namespace DallaTix.Tests.Rules
 
             Assert.Equal("2", settings[SettingsInfoType.MediaLength]);
             Assert.Equal("80", settings[SettingsInfoType.MediaWidth]);
+
+            // The printer's values keep a decimal point whatever the user's culture.
+            settings[SettingsInfoType.MediaLength] = "25.375";
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                millimetres.MediaWidth = "82";
+                Assert.Equal("10.25", settings[SettingsInfoType.MediaWidth]);
+                Assert.Equal("203", millimetres.MediaLength);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            }
         }
 
         [Fact]
@@ -189,6 +203,9 @@ namespace DallaTix.Tests.Rules
             PrinterSettingHelper helper = CreateHelper(settings, "mm");
 
             Assert.ThrowsAny<Exception>(() => helper.MediaWidth = "108.1");
+            Assert.ThrowsAny<Exception>(() => helper.MediaWidth = "-0.1");
+            helper.DisplayUnit = UnitType.Inch;
+            Assert.ThrowsAny<Exception>(() => helper.MediaWidth = "-0.003");
             helper.DisplayUnit = UnitType.Dot;
             Assert.ThrowsAny<Exception>(() => helper.MediaWidth = "-1");
             Assert.ThrowsAny<Exception>(() => helper.PrintDarkness = 0);

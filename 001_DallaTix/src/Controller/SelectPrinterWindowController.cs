@@ -16,13 +16,23 @@ namespace DallaTix.Controller
     /// </summary>
     internal class SelectPrinterWindowController : INotifyPropertyChanged
     {
+        private int _selectedPrinterIndex;
         private int _selectedPortIndex;
         private SelectPrinterOperationType _operationType;
         private IDevice _comPort;
 
         public List<IDevice> Printers { get; private set; }
         public List<IDevice> PrinterPorts { get; private set; }
-        public int SelectedPrinterIndex { get; set; }
+        public int SelectedPrinterIndex
+        {
+            get { return _selectedPrinterIndex; }
+            set
+            {
+                _selectedPrinterIndex = value;
+                // Printer mode is valid only with a printer selected, so OK follows the selection.
+                Notify("IsCurrentSettingValid");
+            }
+        }
         public int SelectedLanguageIndex { get; set; }
 
         public int SelectedPortIndex
@@ -48,6 +58,7 @@ namespace DallaTix.Controller
             set
             {
                 (_comPort as IExtraPortSetting).ComPortSetting.ComPort = value;
+                Notify("IsCurrentSettingValid");
             }
         }
 
@@ -83,14 +94,18 @@ namespace DallaTix.Controller
         {
             get 
             {
-                // Printer mode only needs a selection. Port mode needs an IP for a network port or
-                // a name for a COM port. Any other port kind counts as valid.
+                // Printer mode only needs a selection. Port mode needs a selected port, and an IP
+                // for a network port or a name for a COM port. Any other port kind counts as valid.
                 if (OperationType == SelectPrinterOperationType.SelectPrinter)
                 {
                     return SelectedPrinterIndex >= 0;
                 }
                 else
                 {
+                    if (SelectedPortIndex < 0)
+                    {
+                        return false;
+                    }
                     if (SelectingNetworkPort)
                     {
                         return NetworkSetting.IPAddress != null;

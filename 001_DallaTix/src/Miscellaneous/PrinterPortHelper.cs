@@ -111,7 +111,9 @@ namespace DallaTix.Miscellaneous
             }
             else
             {
-                throw new Win32Exception(Marshal.GetLastWin32Error());
+                int error = Marshal.GetLastWin32Error();
+                Marshal.FreeHGlobal(pPorts);
+                throw new Win32Exception(error);
             }
         }
     }

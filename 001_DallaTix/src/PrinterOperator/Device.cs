@@ -134,8 +134,9 @@ namespace DallaTix.PrinterOperator
 
                         Win32File.SP_DEVICE_INTERFACE_DETAIL_DATA detailData = new Win32File.SP_DEVICE_INTERFACE_DETAIL_DATA();
                         // The detail struct's cbSize is the fixed header size (a 4-byte size field
-                        // plus one character), not the whole buffer.
-                        detailData.cbSize = 4 + Marshal.SystemDefaultCharSize;
+                        // plus one character, padded to 8 bytes in a 64-bit process), not the
+                        // whole buffer.
+                        detailData.cbSize = IntPtr.Size == 8 ? 8 : 4 + Marshal.SystemDefaultCharSize;
 
                         uint requiredSize = 0;
                         uint size = 1024;
@@ -168,7 +169,7 @@ namespace DallaTix.PrinterOperator
         protected string GetDeviceRegValue(IntPtr pDevInfoSet, Win32File.SP_DEVINFO_DATA deviceInfoData, string keyName)
         {
             IntPtr regKey = Win32File.SetupDiOpenDevRegKey(pDevInfoSet, ref deviceInfoData, 1, 0, 1, 1);
-            if (regKey == IntPtr.Zero)
+            if (regKey == Win32File.INVALID_HANDLE_VALUE)
             {
                 throw new Exception("Can't open device's registry key.");
             }

@@ -37,7 +37,16 @@ namespace DallaTix.PrinterOperator
             _socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             _socket.SendTimeout = sendTimeOut;
             _socket.ReceiveTimeout = responseTimeOut;
-            _socket.Connect(_networkPortSetting.IPAddress, _networkPortSetting.Port);
+            try
+            {
+                _socket.Connect(_networkPortSetting.IPAddress, _networkPortSetting.Port);
+            }
+            catch
+            {
+                // An unreachable printer leaves an unconnected socket, closed here.
+                _socket.Close();
+                throw;
+            }
             try
             {
                 SendCommand(command, sendTimeOut);

@@ -100,7 +100,7 @@ namespace DallaTix.PrinterOperator
             // listed.
             IntPtr hDevInfo = Win32File.SetupDiGetClassDevs(IntPtr.Zero, "USBPRINT", IntPtr.Zero, 0x00000006);
 
-            if (hDevInfo == IntPtr.Zero)
+            if (hDevInfo == Win32File.INVALID_HANDLE_VALUE)
             {
                 throw new Exception("Failed to get device information");
             }

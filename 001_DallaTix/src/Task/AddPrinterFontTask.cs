@@ -41,12 +41,13 @@ namespace DallaTix.Task
                 "<File Type=\"{0}\" Path=\"{1}\">" +
                 "</File>" +
                 "</DevInfo>\n",
-                "Font", filePath);
+                "Font", System.Security.SecurityElement.Escape(filePath));
             // The second argument is a regex the reply is checked against; "Status=.+" accepts any
-            // status value.
-            PrinterAccessor.ExecuteCommand(command,
+            // status value, and a status other than OK then throws.
+            string response = PrinterAccessor.ExecuteCommand(command,
                                            "<DevInfo Action=\"InstallFiles\" Status=.+>" +
                                            "</DevInfo>");
+            VerifyResponseStatus(new ResponsePackage(response));
         }
     }
 }

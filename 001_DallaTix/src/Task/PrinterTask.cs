@@ -60,23 +60,31 @@ namespace DallaTix.Task
 
         /// <summary>
         /// Opens the link, then needs an OK reply to RQ_CONN; any other status throws
-        /// PrinterResponseException.
+        /// PrinterResponseException after the link is closed again.
         /// </summary>
         protected void ConnectPrinter()
         {
             Device.Connect();
 
-            PrinterAccessor.ExecuteCommand("\x1B{_CLC:HCD}\r\n", ".*Connected", 5000, 2000, 200);
+            try
+            {
+                PrinterAccessor.ExecuteCommand("\x1B{_CLC:HCD}\r\n", ".*Connected", 5000, 2000, 200);
 
-            var responseMessage = this.PrinterAccessor.ExecuteCommand(
-                "<DevInfo Action=\"RQ_CONN\"></DevInfo>\n",
-                "<DevInfo Action=\"ACK_CONN\" Status=\".+\"></DevInfo>");
-            var responsePackage = new ResponsePackage(responseMessage);
-            this.Log.Info("Connect result is " + responsePackage.Status);
-            this.VerifyResponseStatus(responsePackage);
+                var responseMessage = this.PrinterAccessor.ExecuteCommand(
+                    "<DevInfo Action=\"RQ_CONN\"></DevInfo>\n",
+                    "<DevInfo Action=\"ACK_CONN\" Status=\".+\"></DevInfo>");
+                var responsePackage = new ResponsePackage(responseMessage);
+                this.Log.Info("Connect result is " + responsePackage.Status);
+                this.VerifyResponseStatus(responsePackage);
+            }
+            catch
+            {
+                Device.Disconnect();
+                throw;
+            }
 
             // Set only once the handshake passed, so a failed connect makes DisconnectPrinter do
-            // nothing.
+            // nothing; the link was already closed above.
             this._connected = true;
         }
 

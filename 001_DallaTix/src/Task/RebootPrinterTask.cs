@@ -14,15 +14,22 @@ namespace DallaTix.Task
         }
 
         /// <summary>
-        /// No response pattern is passed, so the restart is not confirmed; the printer is not
-        /// disconnected here.
+        /// No response pattern is passed, so the restart is not confirmed; the printer is
+        /// disconnected even when a step throws.
         /// </summary>
         public override void Work()
         {
-            ConnectPrinter();
-            SetLocalization(ENGLISH_LANGUAGE);
-            PrinterAccessor.ExecuteCommand("<DevInfo Action=\"Restart\"></DevInfo>\n", null, 5000);
-            MessageBox.Show(Resources.REBOOT_PRINTER, Resources.QUERY);
+            try
+            {
+                ConnectPrinter();
+                SetLocalization(ENGLISH_LANGUAGE);
+                PrinterAccessor.ExecuteCommand("<DevInfo Action=\"Restart\"></DevInfo>\n", null, 5000);
+                MessageBox.Show(Resources.REBOOT_PRINTER, Resources.QUERY);
+            }
+            finally
+            {
+                DisconnectPrinter();
+            }
         }
 
         #endregion Public Methods

@@ -60,10 +60,9 @@ namespace DallaTix.Task
                 {
                     while (true)
                     {
-                        socket.ReceiveFrom(data, ref receiveEndPoint);
-                        // The whole 128-byte buffer is decoded, so bytes left over from an
-                        // earlier, longer reply can remain in the string.
-                        String content = Encoding.UTF8.GetString(data);
+                        int received = socket.ReceiveFrom(data, ref receiveEndPoint);
+                        // Only this reply's bytes are decoded, not those left from a longer one.
+                        String content = Encoding.UTF8.GetString(data, 0, received);
                         // Only replies containing this marker count as printers; other replies are
                         // ignored.
                         if (content.IndexOf("USR-C216") != -1)

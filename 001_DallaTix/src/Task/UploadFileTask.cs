@@ -58,7 +58,7 @@ namespace DallaTix.Task
         private void RequestUpload(string query, string responsePattern, string path)
         {
             long size = new FileInfo(FilePath).Length;
-            string command = string.Format(query, path, size);
+            string command = string.Format(query, System.Security.SecurityElement.Escape(path), size);
             string response = PrinterAccessor.ExecuteCommand(command, responsePattern);
             VerifyResponseStatus(new ResponsePackage(response));
         }

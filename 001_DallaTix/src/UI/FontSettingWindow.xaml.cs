@@ -49,8 +49,12 @@ namespace DallaTix.UI
 
         private void DeleteButton_Click(object sender, RoutedEventArgs e)
         {
-            // With nothing selected, selectedFile is null and is still passed to the task.
+            // With nothing selected there is nothing to delete.
             PrinterFile selectedFile = printerFontListBox.SelectedItem as PrinterFile;
+            if (selectedFile == null)
+            {
+                return;
+            }
             PrinterTask task = new DeletePrinterFontTask(_device, selectedFile);
             if (ProgressWindow.ExecuteTask(this, task))
             {
@@ -75,7 +79,11 @@ namespace DallaTix.UI
         private void AddWindowsFontButton_Click(object sender, RoutedEventArgs e)
         {
             FontInformation selectedFontInfo = windowsFontListBox.SelectedItem as FontInformation;
-            // With nothing selected, selectedFontInfo is null and this line throws.
+            // With nothing selected there is no font to add.
+            if (selectedFontInfo == null)
+            {
+                return;
+            }
             String fontName = selectedFontInfo.FilePath;
             AddFont(fontName);
         }

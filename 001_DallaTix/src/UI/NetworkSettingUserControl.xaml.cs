@@ -19,8 +19,12 @@ namespace DallaTix.UI
 
         private void autoRadioButton_Checked(object sender, RoutedEventArgs e)
         {
-            // Keeps the manually typed address so it can be restored when auto mode is left.
-            _savedIPAddress = ipAddressUserControl.IPAddress;
+            // Keeps the manually typed address so it can be restored when auto mode is left; a
+            // refresh in auto mode keeps the one saved on entering it.
+            if (sender == autoRadioButton)
+            {
+                _savedIPAddress = ipAddressUserControl.IPAddress;
+            }
             var searchTask = new SearchNetworkPrintersTask();
             // The search results are read as soon as this call returns.
             ProgressWindow.ExecuteTask(GetParentWindow(this), searchTask, PROGRESS_WINDOW_VERTICAL_OFFSET);
