@@ -151,7 +151,7 @@ namespace DallaTix
             }
 
 
-            DateTime firstReadTime = DateTime.Now; ;
+            DateTime firstReadTime = DateTime.Now;
 
             while (true)
             {

@@ -195,7 +195,7 @@ namespace DallaTix.Controller
                 if (ipaddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                     return ipaddress;    //得到本机IP
             }
-            return new IPAddress(new byte[] { 0x7f, 0, 0, 1 });
+            return IPAddress.Loopback;
         }
     }
 }

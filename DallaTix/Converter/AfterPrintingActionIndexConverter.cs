@@ -10,9 +10,9 @@ namespace DallaTix.Converter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            PrintMode holdButtonAction = (PrintMode)value;
+            PrintMode printMode = (PrintMode)value;
 
-            switch (holdButtonAction)
+            switch (printMode)
             {
                 case PrintMode.MODE_TEAR_OFF:
                     return 0;
@@ -24,7 +24,7 @@ namespace DallaTix.Converter
                     return 3;                    
                 // -1 leaves the list with nothing selected for an unlisted mode.
                 default:
-                    return -1; ;
+                    return -1;
             }
         }
 

@@ -10,9 +10,7 @@ namespace DallaTix.Converter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var verified = (bool)value;
-            
-            return verified ? 0 : 1;
+            return (bool)value ? 0 : 1;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -19,21 +19,21 @@ namespace DallaTix.Converter
         {
             // The value must be a boxed int; the cast keeps only the low byte, so 300 shows as
             // ",".
-            byte control_ = (byte)(int)value;
+            byte characterCode = (byte)(int)value;
 
             // Codes 0 through 0x20 use the table, so 0x20 shows as "<Space>".
-            if (control_ <= 0x20)
+            if (characterCode <= 0x20)
             {
-                return string.Format("<{0}>", ASCII_TAB[control_]);
+                return string.Format("<{0}>", ASCII_TAB[characterCode]);
             }
-            else if (control_ >= 0x7F)
+            else if (characterCode >= 0x7F)
             {
                 // DEL and higher print as hex, so 255 shows as "0xFF".
-                return string.Format("0x{0:X}", control_);
+                return string.Format("0x{0:X}", characterCode);
             }
             else
             {
-                return string.Format("{0}", (char)control_);
+                return string.Format("{0}", (char)characterCode);
             }
         }
 

@@ -13,9 +13,9 @@ namespace DallaTix.Converter
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            CommandLanguage status = (CommandLanguage)value;
+            CommandLanguage commandLanguage = (CommandLanguage)value;
 
-            switch (status)
+            switch (commandLanguage)
             {
                 case CommandLanguage.ESIM:
                     return 0;

@@ -20,7 +20,7 @@ namespace DallaTix.Converter
                     return 1;
                 // Any other action gives -1, so the list shows nothing selected.
                 default:
-                    return -1; ;
+                    return -1;
             }
         }
 
@@ -36,7 +36,7 @@ namespace DallaTix.Converter
                     return PowerUpAction.LENGTH_CALIBRATION;                   
                 // An index outside 0 and 1 reads back as no action.
                 default:
-                    return PowerUpAction.NO_ACTION; ;
+                    return PowerUpAction.NO_ACTION;
             }
         }
     }

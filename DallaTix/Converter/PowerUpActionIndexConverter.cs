@@ -10,9 +10,9 @@ namespace DallaTix.Converter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            PowerUpAction holdButtonAction = (PowerUpAction)value;
+            PowerUpAction powerUpAction = (PowerUpAction)value;
 
-            switch (holdButtonAction)
+            switch (powerUpAction)
             {
                 case PowerUpAction.NO_ACTION:
                     return 0;

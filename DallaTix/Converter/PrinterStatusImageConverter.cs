@@ -20,20 +20,20 @@ namespace DallaTix.Converter
             {
                 case StringConstants.PrinterStatus.READY_ENG:
                 case StringConstants.PrinterStatus.READY_CHN:
-                    return new Uri("pack://application:,,,/Images/checkmark.png", UriKind.Absolute); ;
+                    return new Uri("pack://application:,,,/Images/checkmark.png", UriKind.Absolute);
                 case StringConstants.PrinterStatus.PRINTHEAD_LIFT_ENG:
                 case StringConstants.PrinterStatus.PRINTHEAD_LIFT_CHN:
-                    return new Uri("pack://application:,,,/Images/printhead_lifted.png", UriKind.Absolute); ;
+                    return new Uri("pack://application:,,,/Images/printhead_lifted.png", UriKind.Absolute);
                 case StringConstants.PrinterStatus.MEDIA_OUT_ENG:
                 case StringConstants.PrinterStatus.MEDIA_OUT_CHN:
-                    return new Uri("pack://application:,,,/Images/media_out.png", UriKind.Absolute); ;
+                    return new Uri("pack://application:,,,/Images/media_out.png", UriKind.Absolute);
                 case StringConstants.PrinterStatus.NEXT_LABEL_PRESENT_ENG:
                 case StringConstants.PrinterStatus.NEXT_LABEL_PRESENT_CHN:
                     // The NEXT_LABEL_PRESENT status is mapped to the next_label_not_found image.
-                    return new Uri("pack://application:,,,/Images/next_label_not_found.png", UriKind.Absolute); ;
+                    return new Uri("pack://application:,,,/Images/next_label_not_found.png", UriKind.Absolute);
                 case StringConstants.PrinterStatus.PRINTHEAD_TOO_HOT_ENG:
                 case StringConstants.PrinterStatus.PRINTHEAD_TOO_HOT_CHN:
-                    return new Uri("pack://application:,,,/Images/printhead_hot.png", UriKind.Absolute); ;
+                    return new Uri("pack://application:,,,/Images/printhead_hot.png", UriKind.Absolute);
                 
                 default:
                     return new Uri("pack://application:,,,/Images/caution.png", UriKind.Absolute); 

@@ -44,7 +44,7 @@ namespace DallaTix.Task
                     ComPrinterAccessor comPrinterAccessor = PrinterAccessor as ComPrinterAccessor;
                     // On a serial link, no reply is awaited, since the printer may switch baud
                     // rate right after the command.
-                    comPrinterAccessor.ExecuteCommand(_command); ;
+                    comPrinterAccessor.ExecuteCommand(_command);
                     // The accessor's serial settings are updated only after the command has gone
                     // out at the old settings.
                     comPrinterAccessor.SetSerialInfo(_baudRate, _dataBits, _parity, _stopBits);

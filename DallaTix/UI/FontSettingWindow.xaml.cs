@@ -68,11 +68,9 @@ namespace DallaTix.UI
             OpenFileDialog openFile = new OpenFileDialog();
             openFile.Filter = "Font Files|*.ttf";
 
-            string fontName;
             if (openFile.ShowDialog() == true)
             {
-                fontName = openFile.FileName;
-                AddFont(fontName);
+                AddFont(openFile.FileName);
             }
         }
 
@@ -84,8 +82,7 @@ namespace DallaTix.UI
             {
                 return;
             }
-            String fontName = selectedFontInfo.FilePath;
-            AddFont(fontName);
+            AddFont(selectedFontInfo.FilePath);
         }
 
         private void AddFont(string fontFileName)
