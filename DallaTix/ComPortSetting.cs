@@ -194,9 +194,9 @@ namespace DallaTix
             path = System.IO.Path.GetDirectoryName(path);
             path = System.IO.Path.Combine(path, "ConfigCOMPort.exe");
 
-            string times = String.Format("{0}: {1}", this.ComPort, baudrateSetting);
+            string arguments = String.Format("{0}: {1}", this.ComPort, baudrateSetting);
             ProcessStartInfo pInfo = new ProcessStartInfo(){
-                Arguments = times,
+                Arguments = arguments,
                 ErrorDialog = true,
                 FileName = path,
                 Verb = "runas"

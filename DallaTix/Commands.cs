@@ -157,10 +157,9 @@ namespace DallaTix
         public const string ReceiveDataResponse = "<DevInfo Action=\"PACKET\" Sequence=\".+</DevInfo>";
 
         /// <summary>
-        /// Parses a packet into named groups: sequence, total, size, crc and data. It is a regex
-        /// despite its "Query" name.
+        /// Parses a packet into named groups: sequence, total, size, crc and data.
         /// </summary>
-        public const string DataPacketQuery = "<DevInfo Action=\"PACKET\"" +
+        public const string DataPacketPattern = "<DevInfo Action=\"PACKET\"" +
                                                 " Sequence=\"(?<sequence>\\d+)\"" +
                                                 " Total=\"(?<total>\\d+)\" " +
                                                 "Size=\"(?<size>\\d+)\" " +

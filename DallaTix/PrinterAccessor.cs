@@ -178,7 +178,7 @@ namespace DallaTix
                     }
                     else
                     {
-                        _log.Info(String.Format("No need to match"));
+                        _log.Info("No need to match");
                         break;
                     }
                 }

@@ -99,8 +99,7 @@ namespace DallaTix
         {
             Regex reg = new Regex(regexString);
             Match match = reg.Match(xml);
-            string result = xml.Substring(0, match.Index) + xml.Substring(match.Index + match.Length);
-            return result;
+            return xml.Substring(0, match.Index) + xml.Substring(match.Index + match.Length);
         }
 
         #endregion Private Methods

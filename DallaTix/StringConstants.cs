@@ -16,8 +16,8 @@ namespace DallaTix
             public const string PRINTHEAD_LIFT_CHN = "打印头已抬起";
             public const string MEDIA_OUT_ENG = "Out of Media";
             public const string MEDIA_OUT_CHN = "介质已用尽";
-            public const string NEXT_LABEL_PRESENT_ENG = "Not Found Next Label";
-            public const string NEXT_LABEL_PRESENT_CHN = "未找到下一张介质";
+            public const string NEXT_LABEL_NOT_FOUND_ENG = "Not Found Next Label";
+            public const string NEXT_LABEL_NOT_FOUND_CHN = "未找到下一张介质";
             public const string PRINTHEAD_TOO_HOT_ENG = "Printhead Too Hot";
             public const string PRINTHEAD_TOO_HOT_CHN = "打印头太热 ";
         }

@@ -67,7 +67,7 @@ namespace DallaTix
                                                         out readLength, timeout);
             switch (retCode)
             {
-                case Win32File.ERROR_NO_ERROR:
+                case Win32File.ERROR_SUCCESS:
                     // A successful read of zero bytes is treated as a timeout so that the caller's
                     // loop stops.
                     if (readLength <= 0)
@@ -90,7 +90,7 @@ namespace DallaTix
                                                               (UInt32)command.Length, out sentLength, timeout);
             switch (retCode)
             {
-                case Win32File.ERROR_NO_ERROR: break;
+                case Win32File.ERROR_SUCCESS: break;
                 case Win32File.ERROR_TIMEOUT: throw new TimeoutException("Write command timeout");
                 default: throw new Exception(String.Format("WriteCommand return error {0}", retCode));
             }

@@ -27,9 +27,8 @@ namespace DallaTix.Converter
                 case StringConstants.PrinterStatus.MEDIA_OUT_ENG:
                 case StringConstants.PrinterStatus.MEDIA_OUT_CHN:
                     return new Uri("pack://application:,,,/Images/media_out.png", UriKind.Absolute);
-                case StringConstants.PrinterStatus.NEXT_LABEL_PRESENT_ENG:
-                case StringConstants.PrinterStatus.NEXT_LABEL_PRESENT_CHN:
-                    // The NEXT_LABEL_PRESENT status is mapped to the next_label_not_found image.
+                case StringConstants.PrinterStatus.NEXT_LABEL_NOT_FOUND_ENG:
+                case StringConstants.PrinterStatus.NEXT_LABEL_NOT_FOUND_CHN:
                     return new Uri("pack://application:,,,/Images/next_label_not_found.png", UriKind.Absolute);
                 case StringConstants.PrinterStatus.PRINTHEAD_TOO_HOT_ENG:
                 case StringConstants.PrinterStatus.PRINTHEAD_TOO_HOT_CHN:
