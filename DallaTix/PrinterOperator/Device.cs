@@ -82,16 +82,16 @@ namespace DallaTix.PrinterOperator
         }
 
         /// <summary>
-        /// Walks the present USB print interfaces and returns the device path of the one whose
+        /// Walks the present USB device interfaces and returns the device path of the one whose
         /// instance ID equals usbDevInstId, or null when none matches or a lookup fails.
         /// </summary>
         protected string GetUsbDevSymbolicLink(string usbDevInstId)
         {
-            Guid GUID_DEVINTERFACE_USBPRINT = new Guid("{a5dcbf10-6530-11d2-901f-00c04fb951ed}");
+            Guid GUID_DEVINTERFACE_USB_DEVICE = new Guid("{a5dcbf10-6530-11d2-901f-00c04fb951ed}");
             string symbolicLink = null;
 
-            // Actually DIGCF.DIGCF_PRESENT | DIGCF.DIGCF_DEVICEINTERFACE 
-            IntPtr hDevInfo = Win32File.SetupDiGetClassDevs(ref GUID_DEVINTERFACE_USBPRINT, IntPtr.Zero, IntPtr.Zero, 0x12);
+            // 0x12 is DIGCF_PRESENT | DIGCF_DEVICEINTERFACE.
+            IntPtr hDevInfo = Win32File.SetupDiGetClassDevs(ref GUID_DEVINTERFACE_USB_DEVICE, IntPtr.Zero, IntPtr.Zero, 0x12);
             if (hDevInfo == Win32File.INVALID_HANDLE_VALUE)
             {
                 throw new Exception("Failed to get device information");
@@ -124,13 +124,13 @@ namespace DallaTix.PrinterOperator
 
                         // The interface is looked up by the same index as the device, so this
                         // assumes one interface per device in the set.
-                        if (!Win32File.SetupDiEnumDeviceInterfaces(hDevInfo, IntPtr.Zero, ref GUID_DEVINTERFACE_USBPRINT, (uint)index, ref deviceInterfaceData))
+                        if (!Win32File.SetupDiEnumDeviceInterfaces(hDevInfo, IntPtr.Zero, ref GUID_DEVINTERFACE_USB_DEVICE, (uint)index, ref deviceInterfaceData))
                         {
                             break;
                         }
 
-                        Win32File.SP_DEVINFO_DATA deviceInfoData1 = new Win32File.SP_DEVINFO_DATA();
-                        deviceInfoData1.cbSize = Marshal.SizeOf(deviceInfoData1);
+                        Win32File.SP_DEVINFO_DATA deviceInfoData = new Win32File.SP_DEVINFO_DATA();
+                        deviceInfoData.cbSize = Marshal.SizeOf(deviceInfoData);
 
                         Win32File.SP_DEVICE_INTERFACE_DETAIL_DATA detailData = new Win32File.SP_DEVICE_INTERFACE_DETAIL_DATA();
                         // The detail struct's cbSize is the fixed header size (a 4-byte size field
@@ -140,7 +140,7 @@ namespace DallaTix.PrinterOperator
 
                         uint requiredSize = 0;
                         uint size = 1024;
-                        if (!Win32File.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref deviceInterfaceData, ref detailData, size, ref requiredSize, ref deviceInfoData1))
+                        if (!Win32File.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref deviceInterfaceData, ref detailData, size, ref requiredSize, ref deviceInfoData))
                         {
                             // Any failure here leaves symbolicLink null.
                             break;
@@ -194,8 +194,7 @@ namespace DallaTix.PrinterOperator
                 Win32File.RegCloseKey(regKey);
             }
 
-            string result = value.ToString();
-            return result;
+            return value.ToString();
         }
     }
 }

@@ -137,7 +137,7 @@ namespace DallaTix.PrinterOperator
 
             try
             {
-                int devInfo = 0;
+                int deviceInfoIndex = 0;
                 // Walks indices 0, 1, 2, … until SetupDiEnumDeviceInfo returns false, which marks
                 // the end of the set.
                 do
@@ -148,7 +148,7 @@ namespace DallaTix.PrinterOperator
                         typeof(Win32File.SP_DEVINFO_DATA));
 
                     bool enumDeviceInfo = Win32File.SetupDiEnumDeviceInfo(pDeviceInfoSet,
-                        devInfo, ref deviceInfoData);
+                        deviceInfoIndex, ref deviceInfoData);
 
                     if (!enumDeviceInfo)
                     {
@@ -167,7 +167,7 @@ namespace DallaTix.PrinterOperator
                         break;
                     }
 
-                    devInfo++;
+                    deviceInfoIndex++;
 
                 } while (true);
             }

@@ -96,9 +96,9 @@ namespace DallaTix.PrinterOperator
         {
             string printerSymbolicLink = null;
 
-            // Flags 0x6 are DIGCF_PRESENT and DIGCF_ALLCLASSES, so only devices plugged in now are
-            // listed.
-            IntPtr hDevInfo = Win32File.SetupDiGetClassDevs(IntPtr.Zero, "USBPRINT", IntPtr.Zero, 0x00000006);
+            // Only devices plugged in now are listed.
+            IntPtr hDevInfo = Win32File.SetupDiGetClassDevs(IntPtr.Zero, "USBPRINT", IntPtr.Zero,
+                Win32File.DIGCF_ALLCLASSES | Win32File.DIGCF_PRESENT);
 
             if (hDevInfo == Win32File.INVALID_HANDLE_VALUE)
             {

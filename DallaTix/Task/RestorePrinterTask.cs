@@ -17,13 +17,13 @@ namespace DallaTix.Task
                 "<Option>OtherConfiguration</Option>";
             // Asks the printer to reset network configuration, user files and other configuration
             // in one command.
-            string single_config_world = string.Format("<DevInfo Action=\"FactoryDefault\">{0}</DevInfo>\n", factoryDefaultOption);
+            string factoryDefaultCommand = string.Format("<DevInfo Action=\"FactoryDefault\">{0}</DevInfo>\n", factoryDefaultOption);
             try
             {
                 ConnectPrinter();
                 SetLocalization(ENGLISH_LANGUAGE);
                 // No reply pattern is given, so only the send is awaited.
-                this.PrinterAccessor.ExecuteCommand(single_config_world, null, 5000);
+                this.PrinterAccessor.ExecuteCommand(factoryDefaultCommand, null, 5000);
                 // The local serial port is moved to 115200 bps, 8 data bits, no parity, one stop bit,
                 // without flow control, so later serial access matches the settings the printer has
                 // after restoring.

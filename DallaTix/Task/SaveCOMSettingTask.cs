@@ -26,7 +26,7 @@ namespace DallaTix.Task
 
         public override void Work()
         {
-            Log.Debug(string.Format("To save prir setting ({0})",_command));
+            Log.Debug(string.Format("To save printer setting ({0})",_command));
             try
             {
                 this.ConnectPrinter();

@@ -57,10 +57,9 @@ namespace DallaTix.Task
             string response = PrinterAccessor.ExecuteCommand(command, pattern, 10000);
 
             //Analyze to judge whether the app task is successful.
-            string resultStr = string.Empty;
             pattern = "<DevInfo Action=\"UpgradeResource\"><Message>(?<msg>.+)</Message></DevInfo>";
             Match tempMatch = Regex.Match(response, pattern, RegexOptions.Singleline);
-            resultStr = tempMatch.Groups["msg"].Value;
+            string resultStr = tempMatch.Groups["msg"].Value;
             // Any reply other than this exact message counts as a rejection, including one whose
             // Message element is missing, because the group value is then empty.
             if (resultStr != "Upgrading the resource")
