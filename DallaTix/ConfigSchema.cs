@@ -46,8 +46,6 @@ namespace DallaTix
             try
             {               
 
-                string version = xmlDoc.FirstChild.Value;
-                XmlNode rootNode = xmlDoc.ChildNodes[1];
                 XmlNodeList nodes = xmlDoc.GetElementsByTagName("Field");
                 foreach (XmlNode element in nodes)
                 {
@@ -92,7 +90,6 @@ namespace DallaTix
                             if (hasEnums)
                             {
                                 string enumDefault = element.Attributes["Default"].Value;
-                                string enumDefault2 = enumDefault;
                                 string enumDisplayName = element.Attributes["DisplayName"].Value;
                                 string enumName = element.Attributes["Name"].Value;
                                 // All three arrays are sized by the count of Enumeration children,
@@ -124,7 +121,7 @@ namespace DallaTix
                                     {
                                         if (positionArray[k] != null)
                                         {
-                                            intPositionArray[k] = int.Parse(positionArray[k].ToString());
+                                            intPositionArray[k] = int.Parse(positionArray[k]);
                                         }
                                     }
                                     // Sort the int[]
@@ -162,7 +159,7 @@ namespace DallaTix
                                     // skips that field, so the first occurrence wins.
                                     ht.Add(name, null);
                                     ht[name] =
-                               new EnumeratedParameter(enumDefault, enumDefault2, displayValues, enumDisplayName, enumName, values, positionArray, displayName);
+                               new EnumeratedParameter(enumDefault, enumDefault, displayValues, enumDisplayName, enumName, values, positionArray, displayName);
                                 }
                                 catch
                                 {
@@ -186,21 +183,18 @@ namespace DallaTix
         /// <summary>
         /// Returns null when the schema had no matching field.
         /// </summary>
-        public IParameter getParameters(SettingsInfoType settingsInfoType)
+        public IParameter GetParameter(SettingsInfoType settingsInfoType)
         {
-            string key_string = SettingInfoTypeExtension.GetNodeName(settingsInfoType);
+            string key = SettingInfoTypeExtension.GetNodeName(settingsInfoType);
 
-            IParameter return_;
-
-            return_ = (IParameter)ht[key_string];
-            return return_;
+            return (IParameter)ht[key];
 
         }
 
         /// <summary>
         /// Empty until a parse has seen a "Media Length" field.
         /// </summary>
-        public string getUnit()
+        public string GetUnit()
         {
             return unit;
 

@@ -102,11 +102,11 @@ namespace DallaTix
             {
                 System.Reflection.FieldInfo fieldInfo = value.GetType().GetField(value.ToString());
 
-                System.ComponentModel.DescriptionAttribute[] my = (System.ComponentModel.DescriptionAttribute[])fieldInfo.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false);
+                System.ComponentModel.DescriptionAttribute[] attributes = (System.ComponentModel.DescriptionAttribute[])fieldInfo.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false);
 
-                if (my.Length > 0)
+                if (attributes.Length > 0)
                 {
-                    s = my[0].Description;
+                    s = attributes[0].Description;
                 }
             }
             catch (Exception ex)

@@ -357,7 +357,7 @@ namespace DallaTix
         {
             get
             {
-                return string.Format("EnumerationParameterBase_DescriptionString");
+                return "EnumerationParameterBase_DescriptionString";
             }
         }
 

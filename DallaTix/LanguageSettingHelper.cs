@@ -58,7 +58,7 @@ namespace DallaTix
             {
                 // The value must fit in one byte (0 to 255). Out-of-range values throw before
                 // anything is stored or notified.
-                if (value < 0 || value > 255) throw new Exception();
+                if (value < MIN_CHARACTER || value > MAX_CHARACTER) throw new Exception();
 
                 // Stored as plain decimal text, so 94 is saved as "94".
                 PrinterSetting[SettingsInfoType.CommandCharacter] = value.ToString("d");
@@ -74,7 +74,7 @@ namespace DallaTix
             get { return int.Parse(PrinterSetting[SettingsInfoType.ControlCharacter]); }
             set
             {
-                if (value < 0 || value > 255) throw new Exception();
+                if (value < MIN_CHARACTER || value > MAX_CHARACTER) throw new Exception();
 
                 PrinterSetting[SettingsInfoType.ControlCharacter] = value.ToString("d");
                 Notify("ControlCharacter");
@@ -89,7 +89,7 @@ namespace DallaTix
             get { return int.Parse(PrinterSetting[SettingsInfoType.DelimiterCharacter]); }
             set
             {
-                if (value < 0 || value > 255) throw new Exception();
+                if (value < MIN_CHARACTER || value > MAX_CHARACTER) throw new Exception();
 
                 PrinterSetting[SettingsInfoType.DelimiterCharacter] = value.ToString("d");
                 Notify("DelimiterCharacter");

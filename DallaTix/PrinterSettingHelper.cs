@@ -49,7 +49,7 @@ namespace DallaTix
             set
             {
                 // Accepted range is 1 to 100 inclusive; 0 or 101 throws.
-                if (value < 1 || value > 100)
+                if (value < MIN_DARKNESS || value > MAX_DARKNESS)
                 {
                     throw new Exception();
                 }
@@ -189,7 +189,7 @@ namespace DallaTix
 
 			set
 			{
-                this.SetUnitValue(SettingsInfoType.MediaWidth, value, 0, MAX_MEDIA_WIDTH);
+                this.SetUnitValue(SettingsInfoType.MediaWidth, value, MIN_MEDIA_WIDTH, MAX_MEDIA_WIDTH);
 			}
 		}
 
@@ -202,7 +202,7 @@ namespace DallaTix
 
 			set
 			{
-                this.SetUnitValue(SettingsInfoType.MediaLength, value, 0, MAX_MEDIA_LENGTH);
+                this.SetUnitValue(SettingsInfoType.MediaLength, value, MIN_MEDIA_LENGTH, MAX_MEDIA_LENGTH);
 			}
 		}
 
@@ -216,7 +216,7 @@ namespace DallaTix
 			set
 			{
                 // The margin is limited by the maximum media width, not a margin-specific limit.
-                this.SetUnitValue(SettingsInfoType.MediaXMargin, value, 0, MAX_MEDIA_WIDTH);
+                this.SetUnitValue(SettingsInfoType.MediaXMargin, value, MIN_MEDIA_WIDTH, MAX_MEDIA_WIDTH);
 			}
 		}
 
@@ -229,7 +229,7 @@ namespace DallaTix
 
 			set
 			{
-                this.SetUnitValue(SettingsInfoType.LengthSlowMode, value, 0, MAX_LENGTH_SLOW_MODE);
+                this.SetUnitValue(SettingsInfoType.LengthSlowMode, value, MIN_LENGTH_SLOW_MODE, MAX_LENGTH_SLOW_MODE);
 			}
 		}
 

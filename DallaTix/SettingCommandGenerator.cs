@@ -23,18 +23,18 @@ namespace DallaTix
         }
 
         /// <summary>
-        /// Builds one SetConfig command holding every changed setting; previous and late are
-        /// compared per SettingsInfoType, and late supplies the value sent.
+        /// Builds one SetConfig command holding every changed setting; previous and current are
+        /// compared per SettingsInfoType, and current supplies the value sent.
         /// </summary>
-        public string GenerateCommand(SettingsInfo previous, SettingsInfo late)
+        public string GenerateCommand(SettingsInfo previous, SettingsInfo current)
         {
             foreach (SettingsInfoType each in Enum.GetValues(typeof(SettingsInfoType)))
             {
                 // Only settings whose value differs between the two snapshots reach the command,
                 // so an unchanged snapshot yields an empty string rather than an empty SetConfig.
-                if (previous[each] != late[each])
+                if (previous[each] != current[each])
                 {
-                    WriteXmlForPrinter(each, late[each]);
+                    WriteXmlForPrinter(each, current[each]);
                 }
             }
 
@@ -48,7 +48,7 @@ namespace DallaTix
             {
                 if (xmlDocument.FirstChild.HasChildNodes && xmlDocument.FirstChild.ChildNodes.Count > 0)
                 {
-                    xmlStringPrinterSettings = xmlDocument.InnerXml.ToString();
+                    xmlStringPrinterSettings = xmlDocument.InnerXml;
                 }
             }
             // With no changed fields nothing is wrapped, and the caller gets an empty string
@@ -76,7 +76,7 @@ namespace DallaTix
         /// <param name="value">Value for the given setting</param>
         private void WriteXmlForPrinter(SettingsInfoType setting, string value)
         {
-            bool flag = false;
+            bool nodeFound = false;
             int i = 0;
             string key = setting.GetNodeName();
             string[] keyParts = key.Split(',');
@@ -92,7 +92,7 @@ namespace DallaTix
                     {
                         foreach (string pathPart in xPathParts)
                         {
-                            flag = false;
+                            nodeFound = false;
 
                             if (pathPart != null && pathPart != "")
                             {
@@ -142,7 +142,7 @@ namespace DallaTix
                                                     childNode.InnerText = value;
                                                     parentNode.AppendChild(childNode);
                                                     parentNode = childNode;
-                                                    flag = true;
+                                                    nodeFound = true;
                                                 }
                                             }
                                             else if (childNode != null)
@@ -166,22 +166,21 @@ namespace DallaTix
                                                 {
                                                     if (childNode.Name == "Field")
                                                     {
-                                                        int lastCounter = i;
                                                         // A matching Field is only reused when its parent
                                                         // group also matches the previous key part;
                                                         // otherwise a new Field is created below.
-                                                        if (childNode.ParentNode.Attributes["Name"].Value == keyParts[lastCounter - 1])
+                                                        if (childNode.ParentNode.Attributes["Name"].Value == keyParts[i - 1])
                                                         {
-                                                            flag = true;
+                                                            nodeFound = true;
                                                         }
                                                         else
                                                         {
-                                                            flag = false;
+                                                            nodeFound = false;
                                                             break;
                                                         }
                                                     }
                                                     parentNode = childNode;
-                                                    flag = true;
+                                                    nodeFound = true;
                                                 }
                                             }
                                         }
@@ -189,7 +188,7 @@ namespace DallaTix
                                     }
                                     // When no existing node at this depth carries the wanted Name,
                                     // a new sibling element is appended to the current parent.
-                                    if (!flag)
+                                    if (!nodeFound)
                                     {
                                         childNode = xmlDocument.CreateElement(pathPart);
                                         attribute = xmlDocument.CreateAttribute("Name");
@@ -214,7 +213,7 @@ namespace DallaTix
                         keyParts = key.Split(',');
                         childNode = null;
                         parentNode = xmlDocument;
-                        flag = false;
+                        nodeFound = false;
                     }
                 }
             }

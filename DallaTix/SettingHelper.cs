@@ -77,7 +77,7 @@ namespace DallaTix
             {
                 // Only the exact strings "mm" and "in." select a unit. Any other value, null
                 // included, falls back to dots.
-                switch (configSchema.getUnit())
+                switch (configSchema.GetUnit())
                 {
                     case "mm":
                         this.DeviceUnit = UnitType.mm;

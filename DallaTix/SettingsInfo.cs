@@ -96,11 +96,9 @@ namespace DallaTix
                     // are dropped.
                     foreach (SettingsInfoType s in Enum.GetValues(typeof(SettingsInfoType)))
                     {
-                        string groupInfo = s.GetNodeName();
-                        if (groupInfo.Equals(key))
+                        if (s.GetNodeName().Equals(key))
                         {
-                            string value = node.InnerXml;
-                            _settingsInfoTable[key] = value;
+                            _settingsInfoTable[key] = node.InnerXml;
                             break;
                         }
                     }

@@ -297,14 +297,14 @@ namespace DallaTix.Tests.Rules
                 + "<Field Name=\"Media Length\" Type=\"Float\" DisplayName=\"Media Length\" Default=\"100\" Unit=\"mm\"></Field>"
                 + "</Group></Group></Group></Group></ConfigSchema>");
 
-            EnumeratedParameter speed = Assert.IsType<EnumeratedParameter>(schema.getParameters(SettingsInfoType.PrintSpeed));
+            EnumeratedParameter speed = Assert.IsType<EnumeratedParameter>(schema.GetParameter(SettingsInfoType.PrintSpeed));
             Assert.Equal(new[] { "0", "1", "2" }, speed.Positions);
             Assert.Equal(new[] { "50 mm/s", "75 mm/s", "100 mm/s" }, speed.EnumeratedValues);
             Assert.Equal(new[] { "1", "2", "3" }, speed.EnumeratedFieldValues);
             Assert.Equal("3", speed.Value);
 
-            Assert.Null(schema.getParameters(SettingsInfoType.PrintMethod));
-            Assert.Equal("mm", schema.getUnit());
+            Assert.Null(schema.GetParameter(SettingsInfoType.PrintMethod));
+            Assert.Equal("mm", schema.GetUnit());
         }
     }
 }
